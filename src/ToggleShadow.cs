@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ToggleShadow : MonoBehaviour {
+	private SaveLoad saver;
+	public Toggle toggle;
+	void Start () {
+		saver = GameObject.Find ("Saver").GetComponent<SaveLoad> () as SaveLoad;
+		Toggle ();
+	}
+	/// <summary>
+	/// Reads the stored setting. Setting isOn raises onValueChanged when the value differs.
+	/// </summary>
+	public void Toggle(){
+		saver = GameObject.Find ("Saver").GetComponent<SaveLoad> () as SaveLoad;
+		toggle.isOn = saver.Shadows;
+	}
+}
