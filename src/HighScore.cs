@@ -67,7 +67,7 @@ public class HighScore : MonoBehaviour {
 
 					if(index<0)
 					{
-						index=0;
+						index=sc.Length;
 					}
 					
 					sc=sc.Remove(index); 
