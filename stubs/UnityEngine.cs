@@ -324,9 +324,11 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public Material[] materials;
+		Material[] shared;
 		public bool receiveShadows, castShadows;
-		public Material material { get { return materials[0]; } set { materials[0] = value; } }
+		// Like Unity, the getter hands out a copy of the array: setting one of its elements changes nothing.
+		public Material[] materials { get { return (Material[])shared.Clone(); } set { shared = value; } }
+		public Material material { get { return shared[0]; } set { shared[0] = value; } }
 	}
 
 	public class Material : Object
