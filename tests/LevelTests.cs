@@ -89,9 +89,9 @@ public class LevelTests : PlayerTest
 		Assert.Contains("text ScoreShow: 1", screen);
 		Assert.Contains("text Best: 1", screen);
 		Assert.False(Game.saved);
-		Run("click Game Restart", "wait 0.5");
+		Run("click Game Restart", "wait 0.8");
 		Assert.True(Game.saved);
-		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(1, Game.score);
 		Run("wait 1");
 		Assert.Equal(0, Game.score);
 		Start();

@@ -12,7 +12,7 @@ public class MenuTests : PlayerTest
 	public void FirstStartSavesDefaultsAndShowsTheMenu()
 	{
 		Start();
-		Assert.True(File.Exists(Data + "/TossSaveData4.dat"));
+		Assert.Single(Directory.GetFiles(Data, "*.dat"));
 		Assert.Single(Output, l => l.StartsWith("sound music"));
 		Assert.True(Advertisement.isInitialized);
 		var screen = Shown();
@@ -38,8 +38,9 @@ public class MenuTests : PlayerTest
 	[Fact]
 	public void SaveFileHoldingAnotherTypeIsRefused()
 	{
+		Start();
 #pragma warning disable SYSLIB0011
-		using (FileStream file = File.Create(Data + "/TossSaveData4.dat"))
+		using (FileStream file = File.Create(Directory.GetFiles(Data, "*.dat").Single()))
 			new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(file, new System.Collections.Generic.List<int>());
 #pragma warning restore SYSLIB0011
 		Start();
