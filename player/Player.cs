@@ -68,7 +68,6 @@ public static class Player
 	static void Press(TouchPhase phase, float x, float y)
 	{
 		Input.touches = new[] { new Touch { phase = phase, fingerId = 1, position = new Vector2(x, y) } };
-		Input.mousePosition = new Vector3(x, y, 0);
 		Engine.Step();
 	}
 
