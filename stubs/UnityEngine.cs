@@ -277,11 +277,11 @@ namespace UnityEngine
 	{
 		public static Touch[] touches = new Touch[0];
 		public static Vector3 mousePosition;
-		public static bool mouseDown, mouseUp;
 		public static List<KeyCode> keysDown = new List<KeyCode>();
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetMouseButtonDown(int button) { return mouseDown; }
-		public static bool GetMouseButtonUp(int button) { return mouseUp; }
+		// The player feeds touches, never the mouse.
+		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return false; }
 	}
 
 	public struct Touch
@@ -506,7 +506,6 @@ namespace UnityEngine
 			pendingDestroy.Clear();
 			Input.touches = new Touch[0];
 			Input.keysDown.Clear();
-			Input.mouseDown = Input.mouseUp = false;
 			if (pendingLevel != null)
 			{
 				int level = pendingLevel.Value;

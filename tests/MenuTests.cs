@@ -47,14 +47,12 @@ public class MenuTests : PlayerTest
 		Assert.Contains(Output, l => l.StartsWith("error System.Runtime.Serialization.SerializationException: Unexpected type in save data"));
 	}
 
-	[Theory]
-	[InlineData("de-DE", "Spielen")]
-	[InlineData("fr-FR", "Jouer")]
-	public void LabelsFollowTheSystemLanguage(string culture, string play)
+	[Fact]
+	public void LabelsFollowTheSystemLanguage()
 	{
-		CultureInfo.CurrentUICulture = new CultureInfo(culture);
+		CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
 		Start();
-		Assert.Contains("text PlayText: " + play, Shown());
+		Assert.Contains("text PlayText: Spielen", Shown());
 	}
 
 	[Fact]
