@@ -196,8 +196,8 @@ public static class Scenes
 			level2.bucket2 = GameObject.Find("basket2");
 			level2.bucketFloor1 = New("BucketFloor1", null);
 			level2.bucketFloor2 = New("BucketFloor2", null);
-			level2.transMat1 = new Material(Trans);
-			level2.transMat2 = new Material(Trans);
+			level2.transMat1 = new Material(Trans) { color = new Color(1, 1, 1) };
+			level2.transMat2 = new Material(Trans) { color = new Color(1, 1, 1) };
 			level2.normMat1 = new Material(Spec) { color = new Color(1, 1, 1) };
 			level2.normMat2 = new Material(Spec) { color = new Color(1, 1, 1) };
 			level2.TransSpec = level2.TransSpec2 = Trans;

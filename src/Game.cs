@@ -135,6 +135,7 @@ public class Game : MonoBehaviour {
 	{
 		score++;
 		ScoreText.text=score.ToString();
+		ScoreAnim.speed=1;
 		ScoreAnim.Play("ScorePlus",-1,0f);
 		if(Application.loadedLevel==5)
 		{

@@ -86,8 +86,7 @@ public class Level2 : MonoBehaviour {
 			if(c.a>=1f)
 			{
 				fadinginbucket1=false;
-				bucket1.renderer.materials[0]=normMat1;
-				bucket1.renderer.materials[1]=normMat2;
+				bucket1.renderer.materials=new Material[]{normMat1,normMat2};
 				bucket1.renderer.materials[1].shader=Spec;
 				bucket1.GetComponent<MeshCollider>().enabled=true;
 				bucket1.rigidbody.isKinematic=false;
@@ -116,8 +115,7 @@ public class Level2 : MonoBehaviour {
 			if(c.a>=1f)
 			{
 				fadinginbucket2=false;
-				bucket2.renderer.materials[0]=normMat1;
-				bucket2.renderer.materials[1]=normMat2;
+				bucket2.renderer.materials=new Material[]{normMat1,normMat2};
 				bucket2.renderer.materials[1].shader=Spec;
 				bucket2.GetComponent<MeshCollider>().enabled=true;
 				bucket2.rigidbody.isKinematic=true;
@@ -141,11 +139,10 @@ public class Level2 : MonoBehaviour {
 				if(bucketName==bucket1.name)
 				{
 					fadingoutbucket1=true;
-					bucket1.renderer.materials[0]=transMat1;
+					bucket1.renderer.materials=new Material[]{transMat1,transMat2};
 			
 					bucket1.renderer.materials[0].shader=TransSpec;
 
-					bucket1.renderer.materials[1]=transMat2;
 					bucket1.renderer.materials[1].shader=TransSpec2;
 
 					bucket1.GetComponent<MeshCollider>().enabled=false;
@@ -162,11 +159,10 @@ public class Level2 : MonoBehaviour {
 					fadingoutbucket2=true;
 					bucket2.rigidbody.isKinematic=true;
 
-					bucket2.renderer.materials[0]=transMat1;
+					bucket2.renderer.materials=new Material[]{transMat1,transMat2};
 
 					bucket2.renderer.materials[0].shader=TransSpec;
 
-					bucket2.renderer.materials[1]=transMat2;
 					bucket2.renderer.materials[1].shader=TransSpec2;
 
 					bucket2.GetComponent<MeshCollider>().enabled=false;
