@@ -21,7 +21,7 @@ public class AutoRotateObject : MonoBehaviour {
 
 	
 		if (rotating)
-			transform.Rotate (Vector3.up * speed * Time.deltaTime * (float)dir);
+			transform.Rotate (Vector3.up * speed * Time.deltaTime * dir);
 
 	}
 

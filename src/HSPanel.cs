@@ -89,7 +89,7 @@ public class HSPanel : MonoBehaviour {
 			rect.localPosition = pos;
 			// Square windows with side 785 / 3 - 10 ≈ 251.67.
 			rect.sizeDelta = new Vector2(myTransform.sizeDelta.x/3f-10,myTransform.sizeDelta.x/3f-10);
-			HighscoreWindow win_script = rect.gameObject.GetComponent<HighscoreWindow>() as HighscoreWindow;
+			HighscoreWindow win_script = rect.gameObject.GetComponent<HighscoreWindow>();
 			if(friend.me)
 				indexme = index;
 			// The rank counts only shown windows, in descending score order.

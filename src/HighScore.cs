@@ -59,7 +59,7 @@ public class HighScore : MonoBehaviour {
 				
 					int index;
 
-					string sc=www.text.ToString();
+					string sc=www.text;
 				
 					index=sc.IndexOf("<"); 
 
@@ -73,7 +73,7 @@ public class HighScore : MonoBehaviour {
 					sc=sc.Remove(index); 
 
 				
-					if(www.text.ToString()=="0"|| string.IsNullOrEmpty(sc))
+					if(www.text=="0"|| string.IsNullOrEmpty(sc))
 					{
 						friend.scores[i]=0;
 					}

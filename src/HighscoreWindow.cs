@@ -20,7 +20,7 @@ public class HighscoreWindow : MonoBehaviour {
 			Name.color = MyNameColor;
 		Highscore.text = highscore.ToString();
 		
-		Image myPic = Pic.GetComponent<Image>() as Image;
+		Image myPic = Pic.GetComponent<Image>();
 		myPic.sprite = pic;
 		// The picture may not be loaded yet, so polling takes over.
 		if(myPic.sprite == null)
@@ -32,7 +32,7 @@ public class HighscoreWindow : MonoBehaviour {
 	/// </summary>
 	IEnumerator UpdatePic(){
 		yield return new WaitForSeconds(0.4f);
-		Image myPic = Pic.GetComponent<Image>() as Image;
+		Image myPic = Pic.GetComponent<Image>();
 		while(myPic.sprite == null){
 			myPic.sprite = friend.Picture;
 			yield return new WaitForSeconds(0.4f);

@@ -11,13 +11,11 @@ public class SetShadows : MonoBehaviour {
 	/// saver for the next Save.
 	/// </summary>
 	public void Shadows(bool on){
-		Renderer rend;
 		foreach (Renderer r in FindObjectsOfType(typeof(Renderer))) {
-			rend = (Renderer)r;
-			if(rend.gameObject.tag == "noshadow")
+			if(r.gameObject.tag == "noshadow")
 				continue;
-			rend.receiveShadows = on;
-			rend.castShadows = on;
+			r.receiveShadows = on;
+			r.castShadows = on;
 		}
 		saver.Shadows = on;
 	}

@@ -27,7 +27,7 @@ public class Throw : MonoBehaviour {
 	void Start () {
 		Text = GameObject.Find ("ButtonText");
 		Button = GameObject.Find ("Button");
-		soundManager = GameObject.Find ("SoundManager").GetComponent<SoundManager>() as SoundManager;
+		soundManager = GameObject.Find ("SoundManager").GetComponent<SoundManager>();
 		NewThrow ();
 		// The fan exists only in scene 3, and Level3 depends on it.
 		if (Application.loadedLevel == 3)
@@ -72,7 +72,7 @@ public class Throw : MonoBehaviour {
 		if (FlumToThrow != flum)
 			return;
 		Tossing = false;
-		flum = (GameObject)(GameObject.Instantiate (this.Flummi, this.ShootStart.position, Quaternion.identity));
+		flum = (GameObject)GameObject.Instantiate (this.Flummi, this.ShootStart.position, Quaternion.identity);
 		flum.rigidbody.isKinematic = true;
 		flumScript = flum.GetComponent<Flummi> ();
 		flumScript.throwScript = this;

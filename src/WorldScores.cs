@@ -35,9 +35,9 @@ public class WorldScores : MonoBehaviour {
 			score = text.Substring (1, ind-1);
 			text = text.Remove(0,ind+5);
 
-			text_box = (GameObject)(GameObject.Instantiate (highscoreField, this.transform.position, Quaternion.identity));
+			text_box = (GameObject)GameObject.Instantiate (highscoreField, this.transform.position, Quaternion.identity);
 			text_box.transform.SetParent (this.transform, false);
-			t = text_box.GetComponentInChildren<Text>() as Text;
+			t = text_box.GetComponentInChildren<Text>();
 			t.text = counter + ". " + name + ": " + score;
 			counter++;
 		}

@@ -17,7 +17,7 @@ namespace SmartLocalization.Editor
 	
 		void Start () 
 		{
-			textObject = (Text)this.GetComponent<Text>();
+			textObject = this.GetComponent<Text>();
 			
 			LanguageManager thisLanguageManager = LanguageManager.Instance;
 			
