@@ -112,8 +112,7 @@ public class HSPanel : MonoBehaviour {
 	float CalculateWidth(){
 		if (friendsShown < 4)
 			return myTransform.sizeDelta.x;
-		float width = friendsShown * intervall +2;
-		return width;
+		return friendsShown * intervall +2;
 	}
 	/// <summary>
 	/// Sorts in place into descending score order. Each pass moves the smallest score of positions

@@ -87,12 +87,11 @@ public class Throw : MonoBehaviour {
 		}
 	}
 
-	private	void EndThrow(Vector3 pos){
+	private	void EndThrow(Vector3 position){
 		// The release must belong to the current ball.
 		if ((FlumToThrow != flum) || this.Tossing)
 			return;
 	
-		Vector3 position = pos;
 		RaycastHit hit;
 		Ray ray = Camera.main.ScreenPointToRay(position);  
 		
