@@ -10,12 +10,12 @@ public class MainMenuCam : MonoBehaviour {
 
 	public float time=0f;
 
-	Vector3 reseteule;
+	Vector3 resetEuler;
 
 	// Use this for initialization
 	void Start () {
 		myTransform=transform;
-		reseteule=transform.eulerAngles;
+		resetEuler=transform.eulerAngles;
 	}
 	
 	// Update is called once per frame
@@ -36,7 +36,7 @@ public class MainMenuCam : MonoBehaviour {
 		{
 			time=0;
 			if(left)
-					myTransform.eulerAngles=reseteule;
+					myTransform.eulerAngles=resetEuler;
 				left=!left;
 
 			
