@@ -24,7 +24,7 @@ public class HSPanel : MonoBehaviour {
 	}
 
 	public void DeleteWindows(){
-		foreach (Transform child in base.GetComponentInChildren<Transform> ()) {
+		foreach (Transform child in GetComponentInChildren<Transform> ()) {
 			Destroy(child.gameObject);
 		}
 	}
